@@ -29,33 +29,33 @@ namespace Torritix.Svdc.NamedPipe
         public EntitlementUiWrapper(EntitlementDTO dto)
         {
             CopyDTOFields(dto);
-            // Paused, Disabled and TemporaryError are never produced here. Pending maps to
-            // Transferring, and any status not listed falls to Unknown.
-            if (dto.DownloadStatus == EnumDownloadStatus.Queued)
+            // Paused, Disabled and TemporaryError are never produced here. PendingDownload maps to
+            // Queued, DownloadinProgress to Transferring, and any other status falls to Unknown.
+            if (dto.DownloadStatus == EnumDownloadStatus.PendingDownload)
             {
                 _state = EntitlementUiState.Queued;
             }
-            else if (dto.DownloadStatus == EnumDownloadStatus.Error)
+            else if (dto.DownloadStatus == EnumDownloadStatus.DownloadedWithError)
             {
                 _state = EntitlementUiState.DownloadFailed;
             }
-            else if (dto.DownloadStatus == EnumDownloadStatus.Downloaded)
+            else if (dto.DownloadStatus == EnumDownloadStatus.DownloadedWithoutError)
             {
                 _state = EntitlementUiState.Downloaded;
             }
-            else if (dto.DownloadStatus == EnumDownloadStatus.InstallError)
+            else if (dto.DownloadStatus == EnumDownloadStatus.InstalledWithError)
             {
                 _state = EntitlementUiState.InstallationFailed;
             }
-            else if (dto.DownloadStatus == EnumDownloadStatus.Installed)
+            else if (dto.DownloadStatus == EnumDownloadStatus.InstalledWithoutError)
             {
                 _state = EntitlementUiState.Installed;
             }
-            else if (dto.DownloadStatus == EnumDownloadStatus.Installing)
+            else if (dto.DownloadStatus == EnumDownloadStatus.InstallinginProgress)
             {
                 _state = EntitlementUiState.Installing;
             }
-            else if (dto.DownloadStatus == EnumDownloadStatus.Pending)
+            else if (dto.DownloadStatus == EnumDownloadStatus.DownloadinProgress)
             {
                 _state = EntitlementUiState.Transferring;
             }
