@@ -4,8 +4,6 @@ namespace Torritix.Example
     using System.Collections.Generic;
     using System.Linq;
     using System.Net;
-    using System.ServiceModel;
-    using System.ServiceModel.Web;
     using System.Text;
     using log4net.Config;
     using Torritix.CDA.ClientServices.Contracts;
@@ -60,14 +58,9 @@ namespace Torritix.Example
             }
         }
 
-        private static T Connect<T>() where T : class
-        {
-            return new WebChannelFactory<T>(new WebHttpBinding(), new Uri(baseAddress + typeof(T).Name + "/")).CreateChannel();
-        }
-
         private static List<EntitlementDTO> CallRestServices()
         {
-            var dee = Connect<IDEEExternalServices>();
+            var dee = StubHosts.Connect<IDEEExternalServices>(baseAddress);
             Console.WriteLine("FIM_Ping: {0}", dee.FIM_Ping());
             Console.WriteLine("RequestDownload(ASSET-100, 1): {0}", dee.RequestDownload("ASSET-100", 1));
             Console.WriteLine("RequestDownload(ASSET-100, 2): {0}", dee.RequestDownload("ASSET-100", 2));
@@ -79,7 +72,7 @@ namespace Torritix.Example
                 Console.WriteLine("GetEntitlements: {0} {1} {2}, {3} downloads left", e.ID, e.Name, e.DownloadStatus, e.AvailableDownloadCount);
             }
 
-            var dfe = Connect<IDFEExternal>();
+            var dfe = StubHosts.Connect<IDFEExternal>(baseAddress);
             foreach (var d in dfe.GetPendingDownloads("DEVICE-7"))
             {
                 Console.WriteLine("GetPendingDownloads: {0} {1} {2} bytes from {3}", d.DigitalDownloadID, d.Category, d.Size, string.Join(", ", d.DownloadLocations));
@@ -87,9 +80,9 @@ namespace Torritix.Example
 
             dfe.SubmitMetrics(new List<DFEMetric> { new DFEMetric(), new DFEMetric() });
             Console.WriteLine("SubmitMetrics: sent 2 metrics");
-            Console.WriteLine("IDFEExternal2.GetPendingDownloads: {0} downloads", Connect<IDFEExternal2>().GetPendingDownloads("DEVICE-7").Count);
+            Console.WriteLine("IDFEExternal2.GetPendingDownloads: {0} downloads", StubHosts.Connect<IDFEExternal2>(baseAddress).GetPendingDownloads("DEVICE-7").Count);
 
-            var support = Connect<IClientSupport>();
+            var support = StubHosts.Connect<IClientSupport>(baseAddress);
             Console.WriteLine("GetRegionalConfig(EU): {0}", support.GetRegionalConfig("EU"));
             Console.WriteLine("GetRegionalConfig(US): {0}", support.GetRegionalConfig("US"));
             Console.WriteLine("GetHasWork(CLIENT-A): {0}", support.GetHasWork("CLIENT-A"));

@@ -1,5 +1,5 @@
 // Opens the stand-ins for the outside REST services on this machine, one WebServiceHost per
-// contract at "{baseAddress}{contract name}/".
+// contract at "{baseAddress}{contract name}/", and makes a client channel to that address.
 namespace Torritix.Stubs
 {
     using System;
@@ -29,6 +29,11 @@ namespace Torritix.Stubs
             }
 
             return hosts;
+        }
+
+        public static T Connect<T>(string baseAddress) where T : class
+        {
+            return new WebChannelFactory<T>(new WebHttpBinding(), new Uri(baseAddress + typeof(T).Name + "/")).CreateChannel();
         }
     }
 }

@@ -4,7 +4,6 @@ namespace Torritix.Tests
     using System.Collections.Generic;
     using System.Net;
     using System.Net.Sockets;
-    using System.ServiceModel;
     using System.ServiceModel.Web;
     using System.Text;
     using Torritix.CDA.ClientServices.Contracts;
@@ -36,11 +35,6 @@ namespace Torritix.Tests
             hosts.ForEach(h => h.Close());
         }
 
-        private T Connect<T>() where T : class
-        {
-            return new WebChannelFactory<T>(new WebHttpBinding(), new Uri(baseAddress + typeof(T).Name + "/")).CreateChannel();
-        }
-
         [Fact]
         public void EntitlementServiceCarriesDtosQueryValuesAndEnums()
         {
@@ -56,7 +50,7 @@ namespace Torritix.Tests
                 Bindings = new List<BindingDTO> { new BindingDTO { DeviceID = "D-9", DeviceType = "Laptop" } },
             });
             hosts = StubHosts.Open(baseAddress, service);
-            var client = Connect<IDEEExternalServices>();
+            var client = StubHosts.Connect<IDEEExternalServices>(baseAddress);
 
             var entitlement = Assert.Single(client.GetEntitlements("A-1"));
             Assert.Equal(4, entitlement.ID);
@@ -83,8 +77,8 @@ namespace Torritix.Tests
             service.Add("X-1", download);
             hosts = StubHosts.Open(baseAddress, service);
 
-            var first = Connect<IDFEExternal>();
-            foreach (var received in new[] { first.GetPendingDownloads("X-1"), Connect<IDFEExternal2>().GetPendingDownloads("X-1") })
+            var first = StubHosts.Connect<IDFEExternal>(baseAddress);
+            foreach (var received in new[] { first.GetPendingDownloads("X-1"), StubHosts.Connect<IDFEExternal2>(baseAddress).GetPendingDownloads("X-1") })
             {
                 var d = Assert.Single(received);
                 Assert.Equal(77, d.DigitalDownloadID);
@@ -105,7 +99,7 @@ namespace Torritix.Tests
             var service = new ClientSupportService();
             service.SetRegionalConfig("EU", "poll=30");
             hosts = StubHosts.Open(baseAddress, service);
-            var client = Connect<IClientSupport>();
+            var client = StubHosts.Connect<IClientSupport>(baseAddress);
 
             Assert.Equal("poll=30", client.GetRegionalConfig("EU"));
             client.QueueClientBits("C-3");
