@@ -2,7 +2,11 @@ namespace Torritix.Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.ServiceModel;
+    using System.Threading;
+    using log4net.Appender;
+    using log4net.Config;
     using Torritix.Svdc.NamedPipe;
     using Xunit;
 
@@ -34,6 +38,23 @@ namespace Torritix.Tests
         {
             Assert.NotEqual(CommunicationState.Opened, PipeServiceClient.CommChannelState);
             Assert.False(PipeServiceClient.IsEntitlementInstalled(3));
+        }
+
+        [Fact]
+        public void BackgroundCommandsThatFailAreLoggedInsteadOfEndingTheProcess()
+        {
+            var appender = new MemoryAppender();
+            BasicConfigurator.Configure(appender);
+            Func<int> logged = () => appender.GetEvents().Count(e => e.RenderedMessage.Contains("background"));
+
+            PipeServiceClient.UploadLogs();
+            PipeServiceClient.PauseDownload(1);
+            for (var i = 0; i < 50 && logged() < 2; i++)
+            {
+                Thread.Sleep(100);
+            }
+
+            Assert.Equal(2, logged());
         }
 
         [Fact]

@@ -165,8 +165,19 @@ namespace Torritix.Svdc.NamedPipe
         private static void SpawnNewBackgroundThread(ThreadStart start)
         {
             // Background threads do not keep the process alive at exit. The caller returns before
-            // the service call is made.
-            var thread = new Thread(start)
+            // the service call is made, so a failed call is logged here instead of ending the
+            // process.
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    start();
+                }
+                catch (Exception e)
+                {
+                    Log.Error("Error in background call to the pipe service", e);
+                }
+            })
             {
                 IsBackground = true
             };
@@ -182,7 +193,17 @@ namespace Torritix.Svdc.NamedPipe
         /// <param name="obj">an object that will be passed in as needed.</param>
         private static void SpawnNewBackgroundThread(ParameterizedThreadStart start, Object obj)
         {
-            var thread = new Thread(start)
+            var thread = new Thread(o =>
+            {
+                try
+                {
+                    start(o);
+                }
+                catch (Exception e)
+                {
+                    Log.Error("Error in background call to the pipe service", e);
+                }
+            })
             {
                 IsBackground = true
             };
