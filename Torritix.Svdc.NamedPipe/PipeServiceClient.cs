@@ -377,7 +377,7 @@ namespace Torritix.Svdc.NamedPipe
             }
             catch (Exception e)
             {
-                Log.InfoFormat("PingTrayApp error: {0} ", e.Message.ToString());
+                Log.InfoFormat("PingTrayApp error: {0} ", e.Message);
             }
 
             return false;
