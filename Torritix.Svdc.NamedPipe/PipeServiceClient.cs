@@ -164,26 +164,7 @@ namespace Torritix.Svdc.NamedPipe
         /// <param name="start">the method start point for the new thread</param>
         private static void SpawnNewBackgroundThread(ThreadStart start)
         {
-            // Background threads do not keep the process alive at exit. The caller returns before
-            // the service call is made, so a failed call is logged here instead of ending the
-            // process.
-            var thread = new Thread(() =>
-            {
-                try
-                {
-                    start();
-                }
-                catch (Exception e)
-                {
-                    Log.Error("Error in background call to the pipe service", e);
-                }
-            })
-            {
-                IsBackground = true
-            };
-            // SetApartmentState has to be called before Start; after the thread starts it throws.
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            SpawnNewBackgroundThread(o => start(), null);
         }
 
         /// <summary>
@@ -193,6 +174,9 @@ namespace Torritix.Svdc.NamedPipe
         /// <param name="obj">an object that will be passed in as needed.</param>
         private static void SpawnNewBackgroundThread(ParameterizedThreadStart start, Object obj)
         {
+            // Background threads do not keep the process alive at exit. The caller returns before
+            // the service call is made, so a failed call is logged here instead of ending the
+            // process.
             var thread = new Thread(o =>
             {
                 try
@@ -207,6 +191,7 @@ namespace Torritix.Svdc.NamedPipe
             {
                 IsBackground = true
             };
+            // SetApartmentState has to be called before Start; after the thread starts it throws.
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start(obj);
         }
